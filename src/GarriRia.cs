@@ -1,8 +1,6 @@
 using Dapper;
 using System.Data;
 using System.Data.SqlClient;
-using YazarKasa;
-using YKHelper;
 using static System.Net.Mime.MediaTypeNames;
 using GarriRia.Entitites;
 
@@ -65,7 +63,7 @@ namespace GarriRia
             response.totalCount = TotalCount;
             response.currentPage = pageNumber.GetValueOrDefault(1);
             response.pageSize = pageSize.GetValueOrDefault(9);
-            response.totalPages = (int)Math.Ceiling(((double)TotalCount / pageSize).GetValueOrDefault(9));
+            response.totalPages = (int)Math.Ceiling((double)TotalCount / pageSize.GetValueOrDefault(9));
             return response;
 
         }

@@ -137,4 +137,41 @@ namespace GarriRia.Entitites
         public AdisyonAcquirer Acquirer { get; set; }
     }
 
+    public class AdisyonItem
+    {
+        [JsonPropertyName("name")]
+        public string Name { get; set; }
+
+        [JsonPropertyName("unitPrice")]
+        public double? UnitPrice { get; set; }
+
+        [JsonPropertyName("vat")]
+        public int? Vat { get; set; }
+
+        [JsonPropertyName("quantity")]
+        public double? Quantity { get; set; }
+
+        [JsonPropertyName("discountRate")]
+        public double? DiscountRate { get; set; }
+
+        [JsonPropertyName("discountAmount")]
+        public double? DiscountAmount { get; set; }
+    }
+
+    /// <summary>
+    /// Type is "CashPayment" for cash; any other type is taken as a credit payment.
+    /// </summary>
+    public class AdisyonPayment
+    {
+        [JsonPropertyName("type")]
+        public string Type { get; set; }
+
+        [JsonPropertyName("amount")]
+        public double? Amount { get; set; }
+    }
+
+    public class AdisyonAcquirer
+    {
+    }
+
 }

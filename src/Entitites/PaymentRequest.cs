@@ -54,6 +54,10 @@ namespace GarriRia.Entitites
         public int? Orjin { get; set; }
     }
 
+    public class Receipt
+    {
+    }
+
     /// <summary>
     /// Result code plus a readable message for a payment call.
     /// </summary>
