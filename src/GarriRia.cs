@@ -114,7 +114,7 @@ namespace GarriRia
                     response.No = adisyon.ID;
                     response.Status = "OPEN";
                     response.CreatedAt = adisyon.TARIH;
-                    response.TotalAmount = adisyon.TUTAR + Math.Abs(adisyon.INDTUTAR);
+                    response.TotalAmount = adisyon.TUTAR;
                     response.SubtotalAmount = adisyon.TUTAR + Math.Abs(adisyon.INDTUTAR);
                     response.Note = adisyon.ACIKLAMA;
                     response.DiscountRate = 0;

@@ -73,7 +73,7 @@ namespace GarriRia.Tests
             foreach (var no in new[] { first.no.ToString(), first.id.ToString() })
             {
                 var named = await ListOrders("?no=" + no);
-                Assert.Equivalent(new { id = first.id, name = "Masa 1", totalAmount = 100.0, subtotalAmount = 90.0, note = "Masa 1 note" },
+                Assert.Equivalent(new { id = first.id, name = "Masa 1", totalAmount = 90.0, subtotalAmount = 100.0, note = "Masa 1 note" },
                     Assert.Single(named.items));
             }
         }
@@ -90,7 +90,7 @@ namespace GarriRia.Tests
             foreach (var id in new[] { order.no.ToString(), order.id.ToString() })
             {
                 var shown = await client.GetFromJsonAsync<AdisyonResponse>("api/getOrderById?id=" + id);
-                Assert.Equivalent(new { Id = order.id, No = order.no, TotalAmount = 100.0, SubtotalAmount = 100.0, DiscountAmount = 10.0 }, shown);
+                Assert.Equivalent(new { Id = order.id, No = order.no, TotalAmount = 90.0, SubtotalAmount = 100.0, DiscountAmount = 10.0 }, shown);
                 Assert.Equal(new[] { "Pizza", "Ayran" }, shown.Items.Select(item => item.Name));
                 Assert.Equivalent(new { UnitPrice = 15.0, Vat = 8, Quantity = 2.0, DiscountAmount = 3.0 }, shown.Items[0]);
             }
