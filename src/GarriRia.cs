@@ -152,6 +152,7 @@ namespace GarriRia
             using SqlConnection connection = new SqlConnection(connectString);
 
             connection.Open();
+            using var transaction = connection.BeginTransaction();
             try
             {
                 foreach (var payment in request.payments)
@@ -160,14 +161,15 @@ namespace GarriRia
                     queryParameters.Add("@ADISYONID", request.no);
                     queryParameters.Add("@KREDINO", payment.Type=="CashPayment"?0:KrediNo);
                     queryParameters.Add("@TUTAR", -1 * Math.Abs(payment.Amount??0));
-                    await connection.ExecuteAsync("SP_ADISYON_ODEME_INSERT", queryParameters, null, 600, commandType: CommandType.StoredProcedure);
+                    await connection.ExecuteAsync("SP_ADISYON_ODEME_INSERT", queryParameters, transaction, 600, commandType: CommandType.StoredProcedure);
                 }
                 var queryParameters1 = new DynamicParameters();
                 queryParameters1.Add("@ADISYONID", request.no);
                 queryParameters1.Add("@FISBELGETIPI", 0); // Tek belge 0
                 queryParameters1.Add("@PARAUSTU", 0); // 0
                 queryParameters1.Add("@ISEFATURA", false);
-                await connection.ExecuteAsync("SP_ADISYON_TO_POS_FIS_MAIN", queryParameters1, null, 600, commandType: CommandType.StoredProcedure);
+                await connection.ExecuteAsync("SP_ADISYON_TO_POS_FIS_MAIN", queryParameters1, transaction, 600, commandType: CommandType.StoredProcedure);
+                transaction.Commit();
 
             }
             catch (System.Exception ex)

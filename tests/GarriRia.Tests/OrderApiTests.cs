@@ -107,7 +107,15 @@ namespace GarriRia.Tests
                 new AdisyonPayment { Type = "CreditCardPayment", Amount = -40 }
             };
 
-            var response = await UpdateStatus(new StatusRequest { id = order.id, no = order.no, status = "CLOSED", payments = payments });
+            var request = new StatusRequest { id = order.id, no = order.no, status = "CLOSED", payments = payments };
+
+            db.Execute("CREATE TRIGGER RECEIPT_FAILS BEFORE INSERT ON POS_FIS_MAIN FOR EACH ROW SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = 'receipt failed'");
+            var failed = await UpdateStatus(request);
+            db.Execute("DROP TRIGGER RECEIPT_FAILS");
+            Assert.Equal(HttpStatusCode.BadRequest, failed.StatusCode);
+            Assert.Empty(db.Query("SELECT * FROM ADISYON_ODEME"));
+
+            var response = await UpdateStatus(request);
 
             var shown = await response.Content.ReadFromJsonAsync<AdisyonResponse>();
             Assert.Equal((order.id, "Pizza"), (shown.Id, Assert.Single(shown.Items).Name));
