@@ -112,7 +112,7 @@ namespace GarriRia
                     response.Id = adisyon.GUID;
                     response.Name = adisyon.MASAADI;
                     response.No = adisyon.ID;
-                    response.Status = "OPEN";
+                    response.Status = adisyon.DURUM == 0 ? "OPEN" : "CLOSED";
                     response.CreatedAt = adisyon.TARIH;
                     response.TotalAmount = adisyon.TUTAR;
                     response.SubtotalAmount = adisyon.TUTAR + Math.Abs(adisyon.INDTUTAR);
