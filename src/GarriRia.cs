@@ -108,7 +108,6 @@ namespace GarriRia
                     var departmanlist = await connection.QueryAsync<Departman>("SP_KDV_DEPARTMAN_LIST", null, null, 600, commandType: CommandType.StoredProcedure);
                     var departmanlar = departmanlist.ToList();
 
-                    var detail = response.Items;
                     response.Id = adisyon.GUID;
                     response.Name = adisyon.MASAADI;
                     response.No = adisyon.ID;
@@ -123,7 +122,7 @@ namespace GarriRia
                     {
                         if (detay.ISIPTAL == false && detay.ISIKRAM == false)
                         {
-                            detail.Add(new AdisyonItem
+                            response.Items.Add(new AdisyonItem
                             {
                                 Name = detay.STOKADI,
                                 UnitPrice = detay.OZELLIKLIBIRIMFIYAT ?? 0,
