@@ -162,12 +162,12 @@ namespace GarriRia
                     queryParameters.Add("@TUTAR", -1 * Math.Abs(payment.Amount??0));
                     await connection.ExecuteAsync("SP_ADISYON_ODEME_INSERT", queryParameters, transaction, 600, commandType: CommandType.StoredProcedure);
                 }
-                var queryParameters1 = new DynamicParameters();
-                queryParameters1.Add("@ADISYONID", request.no);
-                queryParameters1.Add("@FISBELGETIPI", 0); // Tek belge 0
-                queryParameters1.Add("@PARAUSTU", 0); // 0
-                queryParameters1.Add("@ISEFATURA", false);
-                await connection.ExecuteAsync("SP_ADISYON_TO_POS_FIS_MAIN", queryParameters1, transaction, 600, commandType: CommandType.StoredProcedure);
+                var receiptParameters = new DynamicParameters();
+                receiptParameters.Add("@ADISYONID", request.no);
+                receiptParameters.Add("@FISBELGETIPI", 0); // Tek belge 0
+                receiptParameters.Add("@PARAUSTU", 0); // 0
+                receiptParameters.Add("@ISEFATURA", false);
+                await connection.ExecuteAsync("SP_ADISYON_TO_POS_FIS_MAIN", receiptParameters, transaction, 600, commandType: CommandType.StoredProcedure);
                 transaction.Commit();
 
             }
